@@ -41,7 +41,7 @@ namespace App.BAL
             {
                 // Char 10 then char 13 put line breaks before the date and before the error text
                 // in the log entry.
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
           AppLog.LogMessageType.Error, oex,this.GetType());
                 // Callers must treat null as a failure that has already been logged.
                 return null;
@@ -63,7 +63,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
           AppLog.LogMessageType.Error, oex, this.GetType());
                 // Zero is returned on failure, so callers cannot tell a failed lookup from a zero
                 // result.
@@ -78,7 +78,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
           AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -95,7 +95,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
           AppLog.LogMessageType.Error, oex, this.GetType());
                 // -101 marks a caught exception, so data-layer return codes should not reuse that
                 // value.
@@ -111,7 +111,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -126,7 +126,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -143,7 +143,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -166,7 +166,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -181,7 +181,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -200,7 +200,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -220,7 +220,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -234,7 +234,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 return null;
             }
@@ -248,7 +248,7 @@ namespace App.BAL
             }
             catch (Exception oex)
             {
-                AppLog.Write(Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
+                AppLog.Write("" + Convert.ToChar(10) + Convert.ToChar(13) + "Date :" + USDate + Convert.ToChar(10) + Convert.ToChar(13) + "Error : ",
          AppLog.LogMessageType.Error, oex, this.GetType());
                 // Same -101 failure code as SaveWishList.
                 return -101;
