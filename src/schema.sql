@@ -2,7 +2,7 @@
 SET client_min_messages = warning;
 DROP SCHEMA IF EXISTS public CASCADE;
 CREATE SCHEMA public;
-CREATE TABLE product (product_id bigint PRIMARY KEY, name text, description text, price numeric, category_id int,
+CREATE TABLE product (product_id bigint PRIMARY KEY, name text, description text, price numeric(10,2), category_id int,
   parent_product_id bigint REFERENCES product, featured boolean, review_count int, average_rating numeric);
 CREATE TABLE customer (master_customer_id text PRIMARY KEY, first_name text, last_name text, email text);
 CREATE TABLE wish_list (customer_id text, product_id bigint REFERENCES product, PRIMARY KEY (customer_id, product_id));
@@ -11,7 +11,7 @@ CREATE TABLE recently_viewed (customer_id text, product_id bigint REFERENCES pro
 CREATE TABLE review (product_star_rating_id bigserial PRIMARY KEY, product_id bigint REFERENCES product,
   customer_id text, comments text, star_rating smallint, created_on timestamp DEFAULT clock_timestamp(), flagged_by text);
 CREATE TABLE country (code text PRIMARY KEY, name text, tax_rate numeric);
-CREATE TABLE ship_via (code text PRIMARY KEY, description text, cost numeric, free_shipping boolean, org_id text,
+CREATE TABLE ship_via (code text PRIMARY KEY, description text, cost numeric(10,2), free_shipping boolean, org_id text,
   org_unit_id text, country_code text REFERENCES country);
 CREATE TABLE address (address_id serial PRIMARY KEY, master_customer_id text, address1 text, city text,
   postal_code text, country_code text REFERENCES country);
