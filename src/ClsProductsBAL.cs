@@ -14,7 +14,7 @@ namespace App.BAL
     public class clsProductsBAL
     {
 
-        clsProductsDAL objAccountingDAL = new clsProductsDAL();
+        clsProductsDAL objProductsDAL = new clsProductsDAL();
         IProductsInterface objDAL;
         /// <summary>
         /// Set once in the constructor, so every error logged by this instance carries the time the
@@ -27,7 +27,7 @@ namespace App.BAL
             USDate = DateTime.Now.ToString();
             // Calls go through the interface, while the concrete data object is created once per
             // business object.
-            objDAL = objAccountingDAL;
+            objDAL = objProductsDAL;
         }
 
         #endregion
